@@ -1,0 +1,10 @@
+namespace CutKeyCard
+{
+    public class Miwa
+    {
+        public static string CheckInGuest(int pResID)
+        {
+            return "Miwa key cards are not supported.";
+        }
+    }
+}

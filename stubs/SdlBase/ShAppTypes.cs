@@ -1,0 +1,5 @@
+// Stand-in for SdlBase's list of Lordalia programs.
+namespace SdlBase.LordaliaWCF.Enums
+{
+    public enum ShAppTypes { CutKeyCard }
+}
