@@ -51,7 +51,7 @@ namespace CutKeyCard
         private static extern int NewKey(char[] room, char[] gate, char[] stime, char[] guestname, char[] guestid, int overflag, out long cardno, char[] Track1, char[] Track2, int breakfast);
 
         [DllImport(@"AdelDll\MainDll.dll")]
-        private static extern int Dupkey(char[] room, char[] gate, char[] stime, char[] guestname, char[] guestid, int overflag, out long cardno, char[] Track1, char[] TRACK2);
+        private static extern int Dupkey(char[] room, char[] gate, char[] stime, char[] guestname, char[] guestid, int overflag, out long cardno, char[] Track1, char[] Track2);
         
         #endregion
 
@@ -68,36 +68,36 @@ namespace CutKeyCard
                 if (pResID <= 0) return get_Result;
                 if (SuhVingCardInterface.KeyCardActive() == false) return get_Result;
 
-                SdhReservation t = SdlDB.DBServer.LoadReservation1(pResID);
-                if (t == null || t.ReservationID <= 0 || t.Contacts == null || t.Contacts.Count <= 0 || (t.DateDeparture - t.DateArrival).Days <= 0 || (t.DateDeparture - t.DateArrival).Days > 31 || SdlCache.ActiveVenueTimeArrive == null || SdlCache.ActiveVenueTimeDepart == null) return get_Result;
+                SdhReservation reservation = SdlDB.DBServer.LoadReservation1(pResID);
+                if (reservation == null || reservation.ReservationID <= 0 || reservation.Contacts == null || reservation.Contacts.Count <= 0 || (reservation.DateDeparture - reservation.DateArrival).Days <= 0 || (reservation.DateDeparture - reservation.DateArrival).Days > 31 || SdlCache.ActiveVenueTimeArrive == null || SdlCache.ActiveVenueTimeDepart == null) return get_Result;
 
-                if (SdlCache.Interfaces.AllowDuplicateKeyCards == false && t.KeyCardCreated == true) return "Re-cut of key cards not permitted.";
+                if (SdlCache.Interfaces.AllowDuplicateKeyCards == false && reservation.KeyCardCreated == true) return "Re-cut of key cards not permitted.";
 
                 Int64 newKeyCardID = 0;
-                int z = -1;
-                z = Init(getVingCardID(), (SdlCache.Interfaces.KeyCardHostName).ToCharArray(), SdlCache.ActiveUser.Lastname.ToCharArray(), SdlCache.Interfaces.KeyCardPortNumber, getPublisherID(SdlCache.Interfaces.KeyCardUserType), getTMPublisherID(SdlCache.Interfaces.KeyCardUserGroup));
+                int errorCode = -1;
+                errorCode = Init(getVingCardID(), (SdlCache.Interfaces.KeyCardHostName).ToCharArray(), SdlCache.ActiveUser.Lastname.ToCharArray(), SdlCache.Interfaces.KeyCardPortNumber, getPublisherID(SdlCache.Interfaces.KeyCardUserType), getTMPublisherID(SdlCache.Interfaces.KeyCardUserGroup));
 
-                if (z == 0)
+                if (errorCode == 0)
                 {
-                    char[] room = (t.DateArrival.ToString("yyyyMMdd") + SdlCache.ActiveVenueTimeArrive.Replace(":", "").ToString() + t.DateDeparture.ToString("yyyyMMdd") + SdlCache.ActiveVenueTimeDepart.Replace(":", "").ToString()).ToCharArray();
-                    char[] gate = SdlCache.GetProductName(t.ProductID).ToCharArray();
-                    char[] stime = "010203".ToCharArray();
+                    char[] stime = (reservation.DateArrival.ToString("yyyyMMdd") + SdlCache.ActiveVenueTimeArrive.Replace(":", "").ToString() + reservation.DateDeparture.ToString("yyyyMMdd") + SdlCache.ActiveVenueTimeDepart.Replace(":", "").ToString()).ToCharArray();
+                    char[] room = SdlCache.GetProductName(reservation.ProductID).ToCharArray();
+                    char[] gate = "010203".ToCharArray();
 
-                    char[] guestname = (t.Contacts[0].Firstname + " " + t.Contacts[0].Lastname).ToCharArray();
-                    char[] guestid = (t.Contacts[0].ContactID).ToString().ToCharArray();
+                    char[] guestname = (reservation.Contacts[0].Firstname + " " + reservation.Contacts[0].Lastname).ToCharArray();
+                    char[] guestid = (reservation.Contacts[0].ContactID).ToString().ToCharArray();
                     char[] Track1 = "".ToCharArray();
-                    char[] TRACK2 = "".ToCharArray();
+                    char[] Track2 = "".ToCharArray();
 
-                    z = NewKey(gate, stime, room, guestname, guestid, 1, out newKeyCardID, Track1, TRACK2, 0);
+                    errorCode = NewKey(room, gate, stime, guestname, guestid, 1, out newKeyCardID, Track1, Track2, 0);
 
-                    if (z == 0)
+                    if (errorCode == 0)
                     {
-                        string qry = "UPDATE SdReservations SET KeyCardCreated=" + SdlDB.SQLBoolean(true) + " WHERE ReservationID = " + t.ReservationID;
+                        string qry = "UPDATE SdReservations SET KeyCardCreated=" + SdlDB.SQLBoolean(true) + " WHERE ReservationID = " + reservation.ReservationID;
                         SdlDB.DBServer.SetDataSet1(qry);
                     }
-                    else get_Result = getFailReason(z) + " !";
+                    else get_Result = getFailReason(errorCode) + " !";
                 }
-                else get_Result = getFailReason(z) + " !";
+                else get_Result = getFailReason(errorCode) + " !";
 
                 endsession();
 
