@@ -74,17 +74,16 @@ namespace CutKeyCard
                 if (SdlCache.Interfaces.AllowDuplicateKeyCards == false && reservation.KeyCardCreated == true) return "Re-cut of key cards not permitted.";
 
                 Int64 newKeyCardID = 0;
-                int errorCode = -1;
-                errorCode = Init(getVingCardID(), (SdlCache.Interfaces.KeyCardHostName).ToCharArray(), SdlCache.ActiveUser.Lastname.ToCharArray(), SdlCache.Interfaces.KeyCardPortNumber, getPublisherID(SdlCache.Interfaces.KeyCardUserType), getTMPublisherID(SdlCache.Interfaces.KeyCardUserGroup));
+                int errorCode = Init(getVingCardID(), SdlCache.Interfaces.KeyCardHostName.ToCharArray(), SdlCache.ActiveUser.Lastname.ToCharArray(), SdlCache.Interfaces.KeyCardPortNumber, getPublisherID(SdlCache.Interfaces.KeyCardUserType), getTMPublisherID(SdlCache.Interfaces.KeyCardUserGroup));
 
                 if (errorCode == 0)
                 {
-                    char[] stime = (reservation.DateArrival.ToString("yyyyMMdd") + SdlCache.ActiveVenueTimeArrive.Replace(":", "").ToString() + reservation.DateDeparture.ToString("yyyyMMdd") + SdlCache.ActiveVenueTimeDepart.Replace(":", "").ToString()).ToCharArray();
+                    char[] stime = (reservation.DateArrival.ToString("yyyyMMdd") + SdlCache.ActiveVenueTimeArrive.Replace(":", "") + reservation.DateDeparture.ToString("yyyyMMdd") + SdlCache.ActiveVenueTimeDepart.Replace(":", "")).ToCharArray();
                     char[] room = SdlCache.GetProductName(reservation.ProductID).ToCharArray();
                     char[] gate = "010203".ToCharArray();
 
                     char[] guestname = (reservation.Contacts[0].Firstname + " " + reservation.Contacts[0].Lastname).ToCharArray();
-                    char[] guestid = (reservation.Contacts[0].ContactID).ToString().ToCharArray();
+                    char[] guestid = reservation.Contacts[0].ContactID.ToString().ToCharArray();
                     char[] Track1 = "".ToCharArray();
                     char[] Track2 = "".ToCharArray();
 
@@ -170,7 +169,7 @@ namespace CutKeyCard
 
             if (key != null)
             {
-                object get_Value = (object)key.GetValue(@"VingCardID");
+                object get_Value = key.GetValue(@"VingCardID");
                 if (get_Value != null) Int32.TryParse(get_Value.ToString(), out get_Result);
             }
             return get_Result;
